@@ -53,7 +53,7 @@ internal class EmergencyDataHandler : FeatureDataHandlerBase, IFileDataHandler
                 item = data.ItemData[FeatureSet.Emergency.EmergencyLevel];
                 viewModel.EmergencyLevel.Value = (int)item.FeatureData.Rows[0][FeatureSet.Emergency.EmergencyLevel];
 
-                if (Model.HasDimmingOption)
+                if (viewModel.HasDimmingOption)
                 {
                     item = data.ItemData[FeatureSet.Emergency.EmergencyDimmingEnabled];
                     viewModel.DimmingEnabled.Value = (bool)item.FeatureData.Rows[0][FeatureSet.Emergency.EmergencyDimmingEnabled];

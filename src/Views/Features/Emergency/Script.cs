@@ -20,9 +20,9 @@ internal abstract class EmergencyScript : FeatureScript
 
     protected abstract void ReadDimming(NetworkNode node);
 
-    protected abstract void WriteLevel(int emergencyLevel, NetworkNode node);
+    protected abstract void ApplyLevel(int emergencyLevel, NetworkNode node);
 
-    protected abstract void WriteDimming(bool dimmingEnabled, NetworkNode node);
+    protected abstract void ApplyDimming(bool dimmingEnabled, NetworkNode node);
 
     protected abstract void WriteEnabled(bool featureEnabled, NetworkNode node);
 
@@ -80,7 +80,7 @@ internal abstract class EmergencyScript : FeatureScript
         }
 
         FeatureData[FeatureSet.Emergency.EmergencyLevel].Clear();
-        QueueAction(() => WriteLevel(emergencyLevel, node), FeatureSet.Emergency.EmergencyLevel, ReadWriteStatus.Done, node);
+        QueueAction(() => ApplyLevel(emergencyLevel, node), FeatureSet.Emergency.EmergencyLevel, ReadWriteStatus.Done, node);
     }
 
     internal void QueueEnabledWrite(bool featureEnabled, NetworkNode node)
@@ -92,7 +92,7 @@ internal abstract class EmergencyScript : FeatureScript
     internal void QueueDimmingWrite(bool dimingEnabled, NetworkNode node)
     {
         FeatureData[FeatureSet.Emergency.EmergencyDimmingEnabled].Clear();
-        QueueAction(() => WriteDimming(dimingEnabled, node), FeatureSet.Emergency.EmergencyDimmingEnabled, ReadWriteStatus.Done, node);
+        QueueAction(() => ApplyDimming(dimingEnabled, node), FeatureSet.Emergency.EmergencyDimmingEnabled, ReadWriteStatus.Done, node);
     }
 
     #endregion

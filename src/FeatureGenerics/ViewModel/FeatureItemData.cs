@@ -1,0 +1,9 @@
+using System.Data;
+
+namespace FeatureGenerics.ViewModel
+{
+    public class FeatureItemData
+    {
+        public DataTable FeatureData { get; set; }
+    }
+}

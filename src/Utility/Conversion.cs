@@ -1,0 +1,10 @@
+namespace Utility
+{
+    public static class Conversion
+    {
+        public static byte ToByte(bool value)
+        {
+            return (byte)(value ? 1 : 0);
+        }
+    }
+}
