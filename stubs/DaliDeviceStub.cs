@@ -52,11 +52,11 @@ public class DaliDeviceStub : ICommunicationManager
         }
         else if (data[0] < 2)
         {
-            memory[ConfigValues.cg(7)] = (byte)(1 - data[0]);
+            memory[ConfigValues.cg(7)] = Utility.Conversion.ToByte(data[0] == 0);
         }
         else
         {
-            memory[ConfigValues.cg(6)] = (byte)(data[0] == 2 ? 1 : 0);
+            memory[ConfigValues.cg(6)] = Utility.Conversion.ToByte(data[0] == 2);
         }
     }
 }
