@@ -14,23 +14,22 @@ internal class CommandController : EmergencyScript
 
 	protected override void ReadLevel(NetworkLayout.NetworkNode node)
 	{
-		ReadMemoryBank((ushort)ConfigValues.cg(5), (byte)ConfigValues.cg(4), (byte)1, OnLevelRead, node);
+		ReadMemoryBank((ushort)ConfigValues.cg(5), (byte)ConfigValues.cg(4), 1, OnLevelRead, node);
 	}
 
 	protected override void ReadEnabled(NetworkLayout.NetworkNode node)
 	{
-		ReadMemoryBank((ushort)ConfigValues.cg(5), (byte)ConfigValues.cg(7), (byte)1, OnEnabledRead, node);
+		ReadMemoryBank((ushort)ConfigValues.cg(5), (byte)ConfigValues.cg(7), 1, OnEnabledRead, node);
 	}
 
 	protected override void ReadDimming(NetworkLayout.NetworkNode node)
 	{
-		ReadMemoryBank((ushort)ConfigValues.cg(5), (byte)ConfigValues.cg(6), (byte)1, OnDimmingRead, node);
+		ReadMemoryBank((ushort)ConfigValues.cg(5), (byte)ConfigValues.cg(6), 1, OnDimmingRead, node);
 	}
 
 	protected override void ApplyLevel(int emergencyLevel, NetworkLayout.NetworkNode node)
 	{
-		byte[] data;
-		data = new byte[2];
+		byte[] data = new byte[2];
 		data[1] = (byte)ConfigValues.cg(4);
 		data[0] = Convert.ToByte(emergencyLevel);
 		WriteCommandEntry((ushort)ConfigValues.cg(8), (byte)ConfigValues.cg(9), data, node, true);
@@ -38,38 +37,33 @@ internal class CommandController : EmergencyScript
 
 	protected override void ApplyDimming(bool dimmingEnabled, NetworkLayout.NetworkNode node)
 	{
-		byte[] data;
-		data = new byte[1];
+		byte[] data = new byte[1];
 		data[0] = (byte)(dimmingEnabled ? 2 : ConfigValues.cg(10));
 		WriteCommandEntry((ushort)ConfigValues.cg(8), (byte)ConfigValues.cg(9), data, node, true);
 	}
 
 	protected override void WriteEnabled(bool featureEnabled, NetworkLayout.NetworkNode node)
 	{
-		byte[] data;
-		data = new byte[1];
+		byte[] data = new byte[1];
 		data[0] = (byte)(featureEnabled ? 0 : 1);
 		WriteCommandEntry((ushort)ConfigValues.cg(8), (byte)ConfigValues.cg(9), data, node, true);
 	}
 
 	private void OnLevelRead(CommLayerInterface.CommunicationMessage message)
 	{
-		byte intensity;
-		intensity = message.Data[0];
-		AddLevelRow((int)intensity);
+		byte intensity = message.Data[0];
+		AddLevelRow(intensity);
 	}
 
 	private void OnDimmingRead(CommLayerInterface.CommunicationMessage message)
 	{
-		byte dimmingEnabled;
-		dimmingEnabled = message.Data[0];
+		byte dimmingEnabled = message.Data[0];
 		AddDimmingRow(dimmingEnabled == 1);
 	}
 
 	private void OnEnabledRead(CommLayerInterface.CommunicationMessage message)
 	{
-		byte featureEnabled;
-		featureEnabled = message.Data[0];
+		byte featureEnabled = message.Data[0];
 		AddEnabledRow(featureEnabled == 1);
 	}
 }
