@@ -116,19 +116,19 @@ internal class EmergencyDataHandler : FeatureDataHandlerBase, IFileDataHandler
 
     public override void HandleFeatureDataReceived(string featureName)
     {
-        DataTable lvlData = base.Script.GetData(featureName);
+        DataTable data = base.Script.GetData(featureName);
 
         if (featureName == FeatureSet.Emergency.EmergencyLevel)
         {
-            TempModel.EmergencyLevel.Value = (int)lvlData.Rows[0][FeatureSet.Emergency.EmergencyLevel];
+            TempModel.EmergencyLevel.Value = (int)data.Rows[0][FeatureSet.Emergency.EmergencyLevel];
         }
         else if (featureName == FeatureSet.Emergency.EmergencyEnabled)
         {
-            TempModel.FeatureEnabled = (bool)lvlData.Rows[0][FeatureSet.Emergency.EmergencyEnabled];
+            TempModel.FeatureEnabled = (bool)data.Rows[0][FeatureSet.Emergency.EmergencyEnabled];
         }
         else if (featureName == FeatureSet.Emergency.EmergencyDimmingEnabled)
         {
-            TempModel.DimmingEnabled.Value = (bool)lvlData.Rows[0][FeatureSet.Emergency.EmergencyDimmingEnabled];
+            TempModel.DimmingEnabled.Value = (bool)data.Rows[0][FeatureSet.Emergency.EmergencyDimmingEnabled];
         }
     }
 }

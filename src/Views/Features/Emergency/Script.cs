@@ -89,10 +89,10 @@ internal abstract class EmergencyScript : FeatureScript
         QueueAction(() => WriteEnabled(featureEnabled, node), FeatureSet.Emergency.EmergencyEnabled, ReadWriteStatus.Done, node);
     }
 
-    internal void QueueDimmingWrite(bool dimingEnabled, NetworkNode node)
+    internal void QueueDimmingWrite(bool dimmingEnabled, NetworkNode node)
     {
         FeatureData[FeatureSet.Emergency.EmergencyDimmingEnabled].Clear();
-        QueueAction(() => ApplyDimming(dimingEnabled, node), FeatureSet.Emergency.EmergencyDimmingEnabled, ReadWriteStatus.Done, node);
+        QueueAction(() => ApplyDimming(dimmingEnabled, node), FeatureSet.Emergency.EmergencyDimmingEnabled, ReadWriteStatus.Done, node);
     }
 
     #endregion
